@@ -72,7 +72,7 @@ public static class Game {
         buttons.Clear();
 
         GameObject ball = Make("Ball", new Vector3(0f, .5f, 0f));
-        ball.AddComponent<Rigidbody>().drag = 1f;
+        ball.AddComponent<Rigidbody>().drag = 1.5f;
         ball.AddComponent<SphereCollider>().radius = 0.3f;
         ball.AddComponent<BallObject>();
 
