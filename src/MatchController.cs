@@ -259,8 +259,8 @@ public class MatchController : MonoBehaviour {
     }
 
     /// <summary>
-    /// Picks the outfield teammate whose nearest opponent is farthest... no: ordering is ascending
-    /// by ClosestOpponent, so the teammate with the smallest ClosestOpponent value comes first.
+    /// Picks the outfield teammate whose nearest opponent is farthest: ordering is descending by
+    /// ClosestOpponent, so the teammate with the largest ClosestOpponent value comes first.
     /// Teammates whose ray first hits a layer 9 collider within 12 units are skipped, as are those
     /// the ray hits nothing for. If every candidate is dropped, thisPlayer is returned.
     /// </summary>
@@ -282,7 +282,7 @@ public class MatchController : MonoBehaviour {
                 }
             }
 
-            fullList = fullList.OrderBy(x => x.distance).ToList();
+            fullList = fullList.OrderByDescending(x => x.distance).ToList();
 
             // The null test never fails because entries are always constructed; Count > 0 is the
             // real guard.
@@ -308,7 +308,7 @@ public class MatchController : MonoBehaviour {
                 }
             }
 
-            fullList = fullList.OrderBy(x => x.distance).ToList();
+            fullList = fullList.OrderByDescending(x => x.distance).ToList();
 
             if (fullList.Count > 0 && fullList[0] != null) {
                 return AwayTeamPlayers[fullList[0].playerID];
@@ -378,15 +378,16 @@ public class MatchController : MonoBehaviour {
     /// <summary>
     /// Returns the player whose bearing from currentPosition is closest to initialDirection. The
     /// 180 degree start means any player is accepted unless every angle is exactly 180, in which
-    /// case SelectedPlayer is returned. The player standing at currentPosition gives a zero vector,
-    /// for which Vector3.Angle returns 0, so it can win.
+    /// case SelectedPlayer is returned. The player standing at currentPosition, the passer, is
+    /// left out: his zero vector would give an angle of 0.
     /// </summary>
     public PlayerController MinorAnglePlayer(bool homeTeam, Vector3 initialDirection, Vector3 currentPosition) {
         float minorAngle = 180f;
         PlayerController targetPlayer = SelectedPlayer;
         if (homeTeam) {
             for (int i = 0; i < 5; i++) {
-                if (Vector3.Angle(initialDirection, HomeTeamPlayers[i].transform.position - currentPosition) < minorAngle) {
+                if (HomeTeamPlayers[i].transform.position != currentPosition
+                    && Vector3.Angle(initialDirection, HomeTeamPlayers[i].transform.position - currentPosition) < minorAngle) {
                     minorAngle = Vector3.Angle(initialDirection, HomeTeamPlayers[i].transform.position - currentPosition);
                     targetPlayer = HomeTeamPlayers[i];
                 }
@@ -394,7 +395,8 @@ public class MatchController : MonoBehaviour {
         }
         else {
             for (int i = 0; i < 5; i++) {
-                if (Vector3.Angle(initialDirection, AwayTeamPlayers[i].transform.position - currentPosition) < minorAngle) {
+                if (AwayTeamPlayers[i].transform.position != currentPosition
+                    && Vector3.Angle(initialDirection, AwayTeamPlayers[i].transform.position - currentPosition) < minorAngle) {
                     minorAngle = Vector3.Angle(initialDirection, AwayTeamPlayers[i].transform.position - currentPosition);
                     targetPlayer = AwayTeamPlayers[i];
                 }

@@ -405,7 +405,7 @@ public class PlayerController : MonoBehaviour {
 		}else if(DistanceFromGoal < 12 && !PassOnFirstTouch ){
 			// Int Random.Range excludes the max, so (0,5) picks targets 0–4 and (0,3) picks 0–2.
 			if(DistanceFromGoal < 8){
-				ballDirection = HomePlayer ? matchController.AwayGoalTransform[Random.Range(0,5)].position - this.transform.position 
+				ballDirection = HomePlayer ? matchController.AwayGoalTransform[Random.Range(0,3)].position - this.transform.position 
 					: matchController.HomeGoalTransform[Random.Range(0,3)].position - this.transform.position;
 			}else{
 				ballDirection = HomePlayer ? matchController.AwayGoalTransform[Random.Range(0,5)].position - this.transform.position 
