@@ -122,6 +122,22 @@ public static class Game {
             panel.SetActive(false);
         }
 
+        ButtonPanelController options = Make("Options", Vector3.zero).AddComponent<ButtonPanelController>();
+        options.EnablePanels = new[] { 1, 2 };
+        options.DisablePanels = new[] { 0 };
+        buttons["Options"] = options.ButtonClick;
+        ButtonPanelController menu = Make("Menu", Vector3.zero).AddComponent<ButtonPanelController>();
+        menu.EnablePanels = new[] { 0 };
+        menu.DisabelAllPanels = true;
+        buttons["Menu"] = menu.ButtonClick;
+        ButtonPanelDisableCondition closeOptions = Make("CloseOptions", Vector3.zero).AddComponent<ButtonPanelDisableCondition>();
+        closeOptions.DisablePanels = new[] { 1, 2 };
+        closeOptions.ActivePanelCondition = 1;
+        buttons["CloseOptions"] = closeOptions.ButtonClick;
+        OpenLink moreGames = Make("MoreGames", Vector3.zero).AddComponent<OpenLink>();
+        moreGames.Link = "https://example.com/more-games";
+        buttons["MoreGames"] = moreGames.ButtonClick;
+
         AdManager ads = Make("AdManager", Vector3.zero).AddComponent<AdManager>();
         ads.adColony_AppID = "adcolony-test-app";
         ads.adColony_ZoneID = "adcolony-test-zone";
