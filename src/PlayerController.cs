@@ -155,10 +155,10 @@ public class PlayerController : MonoBehaviour {
 				this.transform.Translate(direction * Time.deltaTime);
 				return;
 			}
-			// Within 1 unit of a ball last touched by someone else, a tackle starts when
+			// Within 1 unit of a ball last touched by an opponent, a tackle starts when
 			// ClosestPlayerFromBall(!HomePlayer) is within 1.5 of the ball.
 			if(directionToBall.magnitude < 1 && !Tackling && matchController.LastPlayerTouch != null
-				&& matchController.LastPlayerTouch != this ){
+				&& matchController.LastPlayerTouch.HomePlayer != HomePlayer ){
 				if((matchController.BallTransform.position - matchController.ClosestPlayerFromBall(!HomePlayer).gameObject
 					.transform.position).magnitude <= 1.5){
 					PerformTackle ();

@@ -61,6 +61,18 @@ public class MatchTests : Scene {
         Assert.Same(Away(3), Match.LastPlayerTouch);
         Assert.False(Match.IsHomeBall);
         Assert.True(BallBody.velocity.z < -8f, "knocked on away from the tackler");
+
+        Game.Build();
+        Game.Execute("play");
+        Roll(5f, 3f, 0f, 0f);
+        Put(Home(3), 5f, 1.7f);
+        Put(Home(2), 5.9f, 3f);
+        Put(Away(3), 5f, 4.45f);
+        Match.LastPlayerTouch = Home(3);
+        Match.IsHomeBall = true;
+        Game.Execute("wait 0.08");
+        Assert.False(Home(3).Tackled, "a teammate near the ball does not tackle the dribbler");
+        Assert.Same(Home(2), Match.LastPlayerTouch);
     }
 
     [Fact]
