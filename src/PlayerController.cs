@@ -375,7 +375,8 @@ public class PlayerController : MonoBehaviour {
 				playerAnimator.transform.rotation = Quaternion.LookRotation(ballDirection);
 				matchController.SelectPlayer(selectedPlayer);
 				matchController.LastPlayerTouch = selectedPlayer;
-				// Set so the end block does not reselect over the receiver chosen above.
+				// Set so the end block neither reselects over the receiver chosen above nor makes
+				// the passer the last toucher.
 				PassPending = true;
 				//else, just pass the ball in joypad direction
 			}else{
@@ -495,7 +496,9 @@ public class PlayerController : MonoBehaviour {
 		end:
 		
 		matchController.IsHomeBall = HomePlayer;
-		matchController.LastPlayerTouch = this;
+		if(!PassPending){
+			matchController.LastPlayerTouch = this;
+		}
 		// For the user's side, the selection is updated unless a pass already selected the
 		// receiver.
 		if(HomePlayer == matchController.IsPlayerHome && !PassPending) {
