@@ -470,9 +470,12 @@ public class MatchController : MonoBehaviour {
     IEnumerator UpdateBallLagPosition() {
         yield return new WaitForSeconds(2f);
 
-        // Assigns the same Transform reference, not a snapshot of its position, so
-        // BallTransformLag always reads the current ball position.
-        BallTransformLag = BallTransform;
+        // A snapshot of the ball's position, in a Transform of its own, so BallTransformLag reads
+        // where the ball was at the last refresh.
+        if (BallTransformLag == BallTransform) {
+            BallTransformLag = new GameObject("BallTransformLag").transform;
+        }
+        BallTransformLag.position = BallTransform.position;
 
         StartCoroutine(UpdateBallLagPosition());
     }
