@@ -66,6 +66,8 @@ public class AdManager : MonoBehaviour
         if (PlayerPrefs.GetInt("remove-ads") == 1) return;
 
         AdColony.Ads.RequestInterstitialAd(adColony_ZoneID, null);
+        // The previous interstitial is destroyed before a new one replaces it.
+        interstitial.Destroy();
         if (coppa)
         {
             // A new InterstitialAd replaces the previous one, so each reload needs a fresh request

@@ -78,6 +78,11 @@ namespace GoogleMobileAds.Api {
                 Console.WriteLine("AdMob: showing " + adUnitId);
             }
         }
+
+        public void Destroy() {
+            loaded = false;
+            Console.WriteLine("AdMob: destroyed " + adUnitId);
+        }
     }
 
     public class CustomNativeEventArgs : EventArgs {
