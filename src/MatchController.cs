@@ -412,13 +412,13 @@ public class MatchController : MonoBehaviour {
     /// </summary>
     public Vector3 MinorAngleGoalTarget(bool homeTeam, Vector3 initialDirection, Vector3 currentPosition) {
         float minorAngle = 180f;
-        Vector3 targetTransform = Vector3.zero;
+        Vector3 targetPosition = Vector3.zero;
 
         if (homeTeam) {
             for (int i = 0; i < 3; i++) {
                 if (Vector3.Angle(initialDirection, AwayGoalTransform[i].transform.position - currentPosition) < minorAngle) {
                     minorAngle = Vector3.Angle(initialDirection, AwayGoalTransform[i].transform.position - currentPosition);
-                    targetTransform = AwayGoalTransform[i].transform.position;
+                    targetPosition = AwayGoalTransform[i].transform.position;
                 }
             }
         }
@@ -426,12 +426,12 @@ public class MatchController : MonoBehaviour {
             for (int i = 0; i < 3; i++) {
                 if (Vector3.Angle(initialDirection, HomeGoalTransform[i].transform.position - currentPosition) < minorAngle) {
                     minorAngle = Vector3.Angle(initialDirection, HomeGoalTransform[i].transform.position - currentPosition);
-                    targetTransform = HomeGoalTransform[i].transform.position;
+                    targetPosition = HomeGoalTransform[i].transform.position;
                 }
             }
         }
 
-        return targetTransform;
+        return targetPosition;
     }
 
     public void GreenButtonClick() {

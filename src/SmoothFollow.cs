@@ -13,7 +13,7 @@ public class SmoothFollow : MonoBehaviour {
 			float xPos = objectToFollow.transform.position.x;
 			// The camera target sits 3 units ahead of the ball, toward the side given by
 			// IsHomeBall.
-			float zOffset = (MatchController.instance.IsHomeBall ? 3 : -3);
+			float xOffset = (MatchController.instance.IsHomeBall ? 3 : -3);
 			
 			Vector3 position = this.transform.position;
 			// The ball's x is clamped to ±14, so at x = 20 the camera aims at 14 plus the offset.
@@ -23,7 +23,7 @@ public class SmoothFollow : MonoBehaviour {
 			if (xPos < -14) {
 				xPos = -14;
 			}
-			position.x =  Mathf.Lerp (this.transform.position.x, xPos + zOffset, interpolation); 
+			position.x =  Mathf.Lerp (this.transform.position.x, xPos + xOffset, interpolation); 
 			
 			this.transform.position = position;
 		}
