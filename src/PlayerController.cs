@@ -521,10 +521,10 @@ public class PlayerController : MonoBehaviour {
 		yield return new WaitForSeconds(2);
 		matchController.BallTransform.gameObject.GetComponent<BallObject>().FollowParent = false;
 		if(HomePlayer){
-			matchController.BallTransform.gameObject.GetComponent<Rigidbody>().velocity = (matchController.HomeTeamPlayers[(int)Random.Range(2,4)]
+			matchController.BallTransform.gameObject.GetComponent<Rigidbody>().velocity = (matchController.HomeTeamPlayers[Random.Range(2,4)]
 			.transform.position - this.transform.position).normalized * 20;
 		}else{
-			matchController.BallTransform.gameObject.GetComponent<Rigidbody>().velocity = (matchController.AwayTeamPlayers[(int)Random.Range(2,4)]
+			matchController.BallTransform.gameObject.GetComponent<Rigidbody>().velocity = (matchController.AwayTeamPlayers[Random.Range(2,4)]
 			                                                                               .transform.position - this.transform.position).normalized * 20;
 		}
 		playerAnimator.SetTrigger("goalkeeper-launch-ball");
