@@ -71,8 +71,7 @@ public class PlayerController : MonoBehaviour {
 			}else{
 				playerAnimator.SetTrigger("idle");
 				//with the player idle force the look rotation to the ball
-				Vector3 dirBall = matchController.BallTransform.position - this.transform.position;
-				dirBall = new Vector3 (dirBall.x, 0,dirBall.z);
+				Vector3 dirBall = new Vector3 (directionToBall.x, 0,directionToBall.z);
 				LookRotation = Quaternion.LookRotation (dirBall);
 				playerAnimator.transform.rotation = Quaternion.RotateTowards (playerAnimator.transform.rotation,LookRotation, 360 * Time.deltaTime);
 			}
@@ -91,8 +90,7 @@ public class PlayerController : MonoBehaviour {
 			}else if(!matchController.IsGoalkeeperBall && PlayerVelocity.magnitude < 2) {
 				playerAnimator.SetTrigger("goalkeeper-idle");
 				//with the player idle force the look rotation to the ball
-				Vector3 dirBall = matchController.BallTransform.position - this.transform.position;
-				LookRotation = Quaternion.LookRotation (dirBall);
+				LookRotation = Quaternion.LookRotation (directionToBall);
 				playerAnimator.transform.rotation = Quaternion.RotateTowards (playerAnimator.transform.rotation,LookRotation, 360 * Time.deltaTime);
 				//if the goalkeeper is far of the ball and running
 			}else if(PlayerVelocity.magnitude  >= 2 && directionToBall.magnitude  >= 2 && !matchController.IsBallExit){
