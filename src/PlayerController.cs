@@ -311,8 +311,8 @@ public class PlayerController : MonoBehaviour {
 		//get the ball rigidbody and the direction of the ball
 		Rigidbody ballRB = collider.attachedRigidbody;
 		Vector3 ballDirection = (collider.transform.position - this.transform.position).normalized;
-		//marks a pass to a selected teammate
-		bool PassPending = false;
+		//marks a pass that already selected the receiving teammate
+		bool receiverSelected = false;
 		// Speed is read before the ball is stopped because the goalkeeper branch tests it.
 		float lastVelocity = ballRB.velocity.magnitude;
 		BallInPlayerCount = 0;
@@ -375,7 +375,7 @@ public class PlayerController : MonoBehaviour {
 				matchController.LastPlayerTouch = selectedPlayer;
 				// Set so the end block neither reselects over the receiver chosen above nor makes
 				// the passer the last toucher.
-				PassPending = true;
+				receiverSelected = true;
 				//else, just pass the ball in joypad direction
 			}else{
 				// Plain dribble at speed 8 along the joystick; zero input leaves the ball stopped.
@@ -494,12 +494,12 @@ public class PlayerController : MonoBehaviour {
 		end:
 		
 		matchController.IsHomeBall = HomePlayer;
-		if(!PassPending){
+		if(!receiverSelected){
 			matchController.LastPlayerTouch = this;
 		}
 		// For the user's side, the selection is updated unless a pass already selected the
 		// receiver.
-		if(HomePlayer == matchController.IsPlayerHome && !PassPending) {
+		if(HomePlayer == matchController.IsPlayerHome && !receiverSelected) {
 			matchController.UpdateSelectedPlayer(false);
 		}
 	}
